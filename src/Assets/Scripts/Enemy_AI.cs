@@ -54,7 +54,7 @@ public class Enemy_AI : MonoBehaviour
             wonPieces.Clear();
             foreach (Goti_Status gs in myPieces)
             {
-                if (gs.myState == Goti_Status.typeOfState.play)
+                if (gs.myState == Goti_Status.typeOfState.play && gs.canBePlayed)
                 {
                     playAblePieces.Add(gs);
                     playAblePieces[playable] = gs;
